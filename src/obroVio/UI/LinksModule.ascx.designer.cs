@@ -1,0 +1,14 @@
+namespace obroVio.UI
+{
+    public partial class LinksModule
+    {
+        protected global::mojoPortal.Web.UI.ModulePanel pnlContainer;
+        protected global::mojoPortal.Web.UI.mojoPanel mp1;
+        protected global::mojoPortal.Web.Controls.CornerRounderTop ctop1;
+        protected global::System.Web.UI.WebControls.Panel pnlWrapper;
+        protected global::mojoPortal.Web.UI.ModuleTitleControlCustom TitleControl;
+        protected global::mojoPortal.Web.UI.mojoPanel MojoPanel1;
+        protected global::System.Web.UI.WebControls.DropDownList ddlX;
+        protected global::mojoPortal.Web.Controls.CornerRounderBottom cbottom1;
+    }
+}
