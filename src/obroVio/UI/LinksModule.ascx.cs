@@ -35,7 +35,7 @@ namespace obroVio.UI
 
         private void PopulateControls()
         {
-            // The edit URL has no pageid or mid, so the admin page starts with both ids set to -1.
+            // The title control adds the module's pageid and mid to the edit URL.
             TitleControl.EditUrl = SiteRoot + "/Links/Admin/AdminLinkEdit.aspx";
             TitleControl.Visible = !RenderInWebPartMode;
 
