@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace Links.Tests
@@ -49,7 +52,7 @@ namespace Links.Tests
         }
     }
 
-    /// <summary>Keeps cookies and follows no redirect.</summary>
+    /// <summary>Keeps cookies, follows no redirect, and posts a page's own hidden fields back.</summary>
     public class Browser
     {
         private readonly HttpClient http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() });
@@ -62,5 +65,19 @@ namespace Links.Tests
         public string Get(string path) { return Text(Send(path)); }
 
         public static string Text(HttpResponseMessage response) { return response.Content.ReadAsStringAsync().Result; }
+
+        /// <summary>Fields are named by their name within the content placeholder, or in full when they start with __.</summary>
+        public HttpResponseMessage Post(string path, params string[] fields)
+        {
+            Dictionary<string, string> form = Regex.Matches(Get(path), "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\"").Cast<Match>()
+                .ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
+            for (int i = 0; i < fields.Length; i += 2) { form[(fields[i].StartsWith("__") ? "" : "ctl00$main$") + fields[i]] = fields[i + 1]; }
+            return http.PostAsync(root + path, new FormUrlEncodedContent(form)).Result;
+        }
+
+        public HttpResponseMessage Click(string path, string imageButton)
+        {
+            return Post(path, imageButton + ".x", "1", imageButton + ".y", "1");
+        }
     }
 }
