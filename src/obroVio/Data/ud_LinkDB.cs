@@ -10,6 +10,11 @@ namespace obroVio.Data
     /// </summary>
     public class ud_LinkDB
     {
+        /// <summary>
+        /// The table is created on the first use in this process.
+        /// </summary>
+        private static bool tableCreated;
+
         private readonly int moduleId;
 
         public ud_LinkDB(int moduleId)
@@ -73,10 +78,12 @@ namespace obroVio.Data
         {
             SqliteConnection connection = new SqliteConnection(ConfigurationManager.ConnectionStrings["Links"].ConnectionString);
             connection.Open();
+            if (tableCreated) { return connection; }
             using (SqliteCommand command = new SqliteCommand("CREATE TABLE IF NOT EXISTS ud_Link (Guid TEXT PRIMARY KEY, ModuleId INTEGER NOT NULL, Name TEXT NOT NULL, Link TEXT NOT NULL)", connection))
             {
                 command.ExecuteNonQuery();
             }
+            tableCreated = true;
             return connection;
         }
     }
