@@ -154,11 +154,12 @@ namespace obroVio.UI
             }
             else if (e.CommandName.Equals("DeleteItem"))
             {
+                bool deletingEditedItem = itemGuid.Equals(new Guid(e.CommandArgument.ToString()));
                 itemGuid = new Guid(e.CommandArgument.ToString());
                 linkDB.Detele(itemGuid);
                 // RawUrl keeps the current itemid, if any, so the form stays on the item being
-                // edited.
-                WebUtils.SetupRedirect(this, Request.RawUrl);
+                // edited; when that item is the one deleted, the form goes back to adding.
+                if (deletingEditedItem) { Refresh(); } else { WebUtils.SetupRedirect(this, Request.RawUrl); }
             }
         }
 
