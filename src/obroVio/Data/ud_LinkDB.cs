@@ -50,7 +50,7 @@ namespace obroVio.Data
             Execute("UPDATE ud_Link SET Name = @Name, Link = @Link WHERE Guid = @Guid AND ModuleId = @ModuleId", guid, name, link);
         }
 
-        public void Detele(Guid guid)
+        public void Delete(Guid guid)
         {
             Execute("DELETE FROM ud_Link WHERE Guid = @Guid AND ModuleId = @ModuleId", guid, null, null);
         }

@@ -106,7 +106,7 @@ namespace obroVio.UI
         private void btnDelete_Click(object sender, EventArgs e)
         {
             if (!UserCanEditLinks()) { return; }
-            linkDB.Detele(itemGuid);
+            linkDB.Delete(itemGuid);
             Refresh();
         }
 
@@ -156,7 +156,7 @@ namespace obroVio.UI
             {
                 bool deletingEditedItem = itemGuid.Equals(new Guid(e.CommandArgument.ToString()));
                 itemGuid = new Guid(e.CommandArgument.ToString());
-                linkDB.Detele(itemGuid);
+                linkDB.Delete(itemGuid);
                 // RawUrl keeps the current itemid, if any, so the form stays on the item being
                 // edited; when that item is the one deleted, the form goes back to adding.
                 if (deletingEditedItem) { Refresh(); } else { WebUtils.SetupRedirect(this, Request.RawUrl); }
