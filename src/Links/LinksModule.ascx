@@ -5,7 +5,7 @@
 <asp:Panel ID="pnlWrapper" runat="server">
 <portal:ModuleTitleControlCustom ID="TitleControl" runat="server" />
 <portal:mojoPanel ID="MojoPanel1" runat="server">
-<asp:DropDownList ID="ddlX" runat="server" onchange="if (this.value) { window.location.href = this.value; }" />
+<asp:DropDownList ID="ddlLinks" runat="server" onchange="if (this.value) { window.location.href = this.value; }" />
 </portal:mojoPanel>
 </asp:Panel>
 <portal:CornerRounderBottom ID="cbottom1" runat="server" />

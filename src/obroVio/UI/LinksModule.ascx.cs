@@ -47,15 +47,15 @@ namespace obroVio.UI
 
             ud_LinkDB db = new ud_LinkDB(ModuleId);
             List<ud_Link> items = db.GetAll();
-            ddlX.DataSource = items;
-            ddlX.DataTextField = "Name";
-            ddlX.DataValueField = "Link";
-            ddlX.DataBind();
+            ddlLinks.DataSource = items;
+            ddlLinks.DataTextField = "Name";
+            ddlLinks.DataValueField = "Link";
+            ddlLinks.DataBind();
 
             // The prompt is added after DataBind, because binding replaces the item list and would
             // remove it. Its value is empty, so choosing it gives no link.
-            ddlX.Items.Insert(0, new ListItem(LinkModuleResource.InfoSelectLink, string.Empty));
-            ddlX.SelectedIndex = 0;
+            ddlLinks.Items.Insert(0, new ListItem(LinkModuleResource.InfoSelectLink, string.Empty));
+            ddlLinks.SelectedIndex = 0;
         }
 
         #endregion

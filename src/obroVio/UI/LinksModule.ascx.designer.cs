@@ -8,7 +8,7 @@ namespace obroVio.UI
         protected global::System.Web.UI.WebControls.Panel pnlWrapper;
         protected global::mojoPortal.Web.UI.ModuleTitleControlCustom TitleControl;
         protected global::mojoPortal.Web.UI.mojoPanel MojoPanel1;
-        protected global::System.Web.UI.WebControls.DropDownList ddlX;
+        protected global::System.Web.UI.WebControls.DropDownList ddlLinks;
         protected global::mojoPortal.Web.Controls.CornerRounderBottom cbottom1;
     }
 }
